@@ -165,7 +165,7 @@ public class NTOddsBombe : WebFetcher
 				progressAnim.SetActiveRecursively(false);
 			}else{
 				errorMessage.SetActiveRecursively(false);
-				progressAnim.SetActiveRecursively(doneWorking);
+				progressAnim.SetActiveRecursively(!doneWorking);
 			}
 			
 			

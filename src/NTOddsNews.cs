@@ -14,6 +14,10 @@ public class NTOddsNews : WebFetcher {
     return doneWorking;
   }
 
+  void Start () {
+    StartCoroutine(doWebCall());
+  }
+
 
   protected override void parseStuff(WWW web) {
     output = new List<string>();
