@@ -36,11 +36,6 @@ namespace UnityEngine {
 		public Quaternion rotation { get { return rot; } set { rot = value; } }
 		public Vector3 localScale { get { return scale; } set { scale = value; } }
 		public Vector3 eulerAngles { get { return rot.Euler(); } }
-		public int childCount { get { return children.Count; } }
-
-		public Transform GetChild(int index) {
-			return children[index];
-		}
 
 		// In self space, degrees.
 		public void Rotate(Vector3 axis, float angle) {

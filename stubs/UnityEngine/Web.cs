@@ -9,10 +9,8 @@ namespace UnityEngine {
 	public class WWW {
 		static readonly HttpClient http = new HttpClient { Timeout = System.TimeSpan.FromSeconds(5) };
 
-		public string url { get; private set; }
 		public byte[] bytes { get; private set; } = new byte[0];
 		public string error { get; private set; }
-		public bool isDone { get { return true; } }
 		public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
 
 		public Texture2D texture {
@@ -24,7 +22,6 @@ namespace UnityEngine {
 		}
 
 		public WWW(string url) {
-			this.url = url;
 			try {
 				if (url.StartsWith("file://")) {
 					bytes = File.ReadAllBytes(new System.Uri(url).LocalPath);
