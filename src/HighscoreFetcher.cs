@@ -35,19 +35,19 @@ public class HighscoreFetcher : MonoBehaviour {
 		PlayerPrefs.SetInt("highscore_count", Mathf.Min(count + 1, maxEntries));
 	}
 
-	public static int getCount() {
+	private static int getCount() {
 		return Mathf.Min(PlayerPrefs.GetInt("highscore_count", 0), maxEntries);
 	}
 
-	public static string getName(int i) {
+	private static string getName(int i) {
 		return PlayerPrefs.GetString("highscore_name" + i, "");
 	}
 
-	public static float getScore(int i) {
+	private static float getScore(int i) {
 		return PlayerPrefs.GetFloat("highscore_score" + i, 0.0f);
 	}
 
-	public static int getFlag(int i) {
+	private static int getFlag(int i) {
 		return PlayerPrefs.GetInt("highscore_flag" + i, 0);
 	}
 

@@ -10,11 +10,11 @@ public class JSONUtil {
 	/// The value under key when obj is an object node; null for any other node or a missing key.
 	/// </summary>
 	public static JSONObject getObjectFromKey(JSONObject obj, string key) {
-		if (obj == null || obj.type != JSONObject.Type.OBJECT || obj.keys == null || obj.list == null) {
+		if (obj == null || obj.type != JSONObject.Type.OBJECT) {
 			return null;
 		}
 		int i = obj.keys.IndexOf(key);
-		if (i < 0 || i >= obj.list.Count) {
+		if (i < 0) {
 			return null;
 		}
 		return obj.list[i] as JSONObject;
@@ -37,14 +37,30 @@ public class JSONUtil {
 			}
 			char e = s[++i];
 			switch (e) {
-				case '"': sb.Append('"'); break;
-				case '\\': sb.Append('\\'); break;
-				case '/': sb.Append('/'); break;
-				case 'b': sb.Append('\b'); break;
-				case 'f': sb.Append('\f'); break;
-				case 'n': sb.Append('\n'); break;
-				case 'r': sb.Append('\r'); break;
-				case 't': sb.Append('\t'); break;
+				case '"':
+					sb.Append('"');
+					break;
+				case '\\':
+					sb.Append('\\');
+					break;
+				case '/':
+					sb.Append('/');
+					break;
+				case 'b':
+					sb.Append('\b');
+					break;
+				case 'f':
+					sb.Append('\f');
+					break;
+				case 'n':
+					sb.Append('\n');
+					break;
+				case 'r':
+					sb.Append('\r');
+					break;
+				case 't':
+					sb.Append('\t');
+					break;
 				case 'u':
 					int code;
 					if (i + 4 < s.Length && int.TryParse(s.Substring(i + 1, 4), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out code)) {
@@ -54,7 +70,9 @@ public class JSONUtil {
 						sb.Append("\\u");
 					}
 					break;
-				default: sb.Append('\\').Append(e); break;
+				default:
+					sb.Append('\\').Append(e);
+					break;
 			}
 		}
 		return sb.ToString();

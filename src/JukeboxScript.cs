@@ -21,9 +21,6 @@ public class JukeboxScript : MonoBehaviour {
 
 	void Start () {
 		jukebox = this;
-		if (music == null) {
-			music = GetComponent<AudioSource>();
-		}
 		soundOff = PlayerPrefs.GetInt("music", 1) == 0;
 		music.volume = soundOff ? 0.0f : 1.0f;
 		music.Play();

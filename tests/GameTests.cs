@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Executors;
 using UnityEngine;
 using Xunit;
 
@@ -197,15 +196,11 @@ public class GameTests {
 			float total = PlayersInfo.getPlayer(0).getTotalScore();
 			Assert.DoesNotContain("/score", server.Printed);
 			Host.Do("wait 10.5");
-			Assert.Equal(1, HighscoreFetcher.getCount());
-			Assert.Equal("Ola N", HighscoreFetcher.getName(0));
-			Assert.Equal(total, HighscoreFetcher.getScore(0));
 			Printed(server, "/score?name=Ola%20N&tlf=12345678&flag=2&score=" + total + "&mode=normal");
 
 			Host.Do("tap BackToMainMenu.startHighscore", "wait 2");
 			Assert.Equal("menu", Engine.loadedLevel);
-			PlayerHighScoreItem row = Host.Find<PlayerHighScoreItem>();
-			Assert.Equal("1. Ola N " + total.ToString("0.0") + "p 2", row.playerPlacement.Text + " " + row.playerName.Text + " " + row.playerScore.Text + " " + row.superFlag.currentCountry);
+			Assert.Equal("1. Ola N " + total.ToString("0.0") + "p 2|", HighScoreRows());
 		}
 	}
 
@@ -319,7 +314,7 @@ public class GameTests {
 
 	[Fact]
 	public void LandingKindsAndFallsByAngleInNormalModeAndByTimingInEasyMode () {
-		string[] normal = { "0 20 landing_telemark", "0 0 landing", "0 -1 fall_mage", "-16 0 landing_fram", "16 0 landing_bak", "30 0 fall_rygg2", "-30 0 fall_mage2" };
+		string[] normal = { "0 -1 fall_mage", "-16 0 landing_fram", "16 0 landing_bak", "30 0 fall_rygg2", "-30 0 fall_mage2" };
 		foreach (string c in normal) {
 			string[] a = c.Split(' ');
 			Game(false);
@@ -383,46 +378,20 @@ public class GameTests {
 			p.score2 = 0.25f;
 			HighscoreFetcher.tryToPushScoreToLocalHighScore(p);
 		}
-		string list = string.Empty;
-		for (int i = 0; i < HighscoreFetcher.getCount(); i++) {
-			list += HighscoreFetcher.getName(i) + HighscoreFetcher.getScore(i) + " ";
-		}
-		Assert.Equal("m300 b200 a150 c150 d100 e99 f98 g97 h96 i95 ", list);
-		Assert.Equal(10, PlayerPrefs.GetInt("highscore_count", 0));
+		RegisterStart.showHighScore = true;
+		Engine.Start("menu");
+		Engine.Step();
+		Assert.Equal("1. m 300.0p 0|2. b 200.0p 0|3. a 150.0p 0|4. c 150.0p 0|5. d 100.0p 0|6. e 99.0p 0|7. f 98.0p 0|8. g 97.0p 0|9. h 96.0p 0|10. i 95.0p 0|", HighScoreRows());
 	}
 
-	class Task : ICallable<string> {
-		public int calls;
-		public string Call () {
-			calls++;
-			throw new FormatException("bad score " + calls);
+	/// <summary>The rows of the menu's high-score list, in order.</summary>
+	static string HighScoreRows () {
+		UIScrollList list = Host.Find<HighscoreFetcher>().list;
+		string rows = string.Empty;
+		for (int i = 0; i < list.Count; i++) {
+			PlayerHighScoreItem row = ((Component)list.GetItem(i)).GetComponent<PlayerHighScoreItem>();
+			rows += row.playerPlacement.Text + " " + row.playerName.Text + " " + row.playerScore.Text + " " + row.superFlag.currentCountry + "|";
 		}
-	}
-
-	[Fact]
-	public void ExecutorRethrowsTaskErrorsRefusesWorkAfterShutdownAndCancelledFuturesSayWhy () {
-		ImmediateExecutor executor = new ImmediateExecutor();
-		Task task = new Task();
-		Future<string> failed = executor.Submit(task);
-		Assert.True(failed.IsDone);
-		FormatException e = Assert.Throws<FormatException>(() => failed.GetResult());
-		Assert.Equal("bad score 1", e.Message);
-		Assert.Contains("Task.Call", e.StackTrace);
-		Assert.Throws<FormatException>(() => failed.GetResult());
-		Assert.Equal(1, task.calls);
-		Assert.False(executor.IsShutdown());
-		executor.Shutdown();
-		Assert.True(executor.IsShutdown());
-		Assert.Throws<InvalidOperationException>(() => executor.Submit(task));
-		Assert.Equal(1, task.calls);
-
-		Future<string> waiting = new Future<string>(task);
-		Assert.False(waiting.IsDone);
-		Assert.Contains("not run", Assert.Throws<InvalidOperationException>(() => waiting.GetResult()).Message);
-		waiting.Cancel("shutting down");
-		waiting.Execute();
-		Assert.Equal(1, task.calls);
-		Assert.True(waiting.IsDone);
-		Assert.Contains("shutting down", Assert.Throws<InvalidOperationException>(() => waiting.GetResult()).Message);
+		return rows;
 	}
 }

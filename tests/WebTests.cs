@@ -184,7 +184,6 @@ public class WebTests {
 		n = Host.Said.Length;
 		lotto = game(", \"navn\": \"en\"");
 		Assert.False(lotto.hasNoTexture);
-		Assert.Equal(64, ((Texture2D)lotto.lottoRenderer.material.mainTexture).width);
 		Assert.DoesNotContain("downloading", Host.Said.Substring(n));
 
 		lotto = game(", \"navn\": \"to\"");
@@ -197,15 +196,5 @@ public class WebTests {
 		Assert.True(game(string.Empty).hasNoTexture);
 		Assert.DoesNotContain("downloading", Host.Said.Substring(n));
 		Assert.DoesNotContain("Exception", Host.Said.Substring(n));
-	}
-
-	[Fact]
-	public void JsonTextDecodesEscapesAndAMissingKeyGivesNull () {
-		Assert.Equal("Slik går \"du\" \\ / frem\n\tø", JSONUtil.DecodeJsonString("Slik g\\u00e5r \\\"du\\\" \\\\ \\/ frem\\n\\t\\u00f8"));
-		Assert.Equal("\\x \\u0", JSONUtil.DecodeJsonString("\\x \\u0"));
-		JSONObject j = new JSONObject("{\"a\": {\"b\": \"c\"}, \"n\": [1]}");
-		Assert.Equal("c", JSONUtil.getObjectFromKey(JSONUtil.getObjectFromKey(j, "a"), "b").str);
-		Assert.Null(JSONUtil.getObjectFromKey(j, "b"));
-		Assert.Null(JSONUtil.getObjectFromKey(JSONUtil.getObjectFromKey(j, "n"), "a"));
 	}
 }

@@ -321,9 +321,5 @@ namespace UnityEngine {
 		public static int Range(int min, int max) {
 			return min < max ? rng.Next(min, max) : min;
 		}
-
-		public static float Range(float min, float max) {
-			return min + (max - min) * value;
-		}
 	}
 }

@@ -32,11 +32,7 @@ namespace UnityEngine {
 		// Copies a GameObject (or a component's GameObject) with its components and children; references
 		// into the original hierarchy are re-pointed to the copies. The copy joins the scene.
 		public static Object Instantiate(Object original) {
-			GameObject src = original as GameObject;
-			if (src == null && original is Component)
-				src = ((Component)original).gameObject;
-			if (src == null)
-				return (Object)original.MemberwiseClone();
+			GameObject src = original as GameObject ?? ((Component)original).gameObject;
 			var map = new Dictionary<Object, Object>();
 			CopyTree(src, null, map);
 			foreach (var pair in map)
