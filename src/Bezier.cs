@@ -82,15 +82,14 @@ public class Bezier
 	}
 	public float DerivativeFromX(float x)
 	{
-		// Central difference over a two-unit span; near an end the span is clamped but the divisor
-		// stays 2, so slopes there come out smaller.
+		// Central difference over a two-unit span, clamped to the ends of the section.
 		float x0 = x - 1f;
 		float x1 = x + 1f;
 		if (x0 < startPoint.x)
 			x0 = startPoint.x;
 		if(x1 > endPoint.x)
 			x1 = endPoint.x;
-		return (YFromX(x1) - YFromX(x0))/2;
+		return (YFromX(x1) - YFromX(x0))/(x1 - x0);
 	}
 	private Vector2 Vector2FromT(float t)
 	{

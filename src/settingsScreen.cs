@@ -70,6 +70,7 @@ public class settingsScreen : MonoBehaviour
     {
     	int snd = PlayerPrefs.GetInt("sound", 1);
 		int mus = PlayerPrefs.GetInt("music", 1);
+		JumperInterfaceInterface.soundIsOn = snd != 0;
 		
 		if (snd==0) {
 			sounds.SetToggleState("off");

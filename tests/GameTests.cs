@@ -243,6 +243,9 @@ public class GameTests {
 		Assert.Equal(-10.8, v.AngleFromXInDegrees(110), 0);
 		Assert.InRange(v.AngleFromXInDegrees(v.wK195 - 3), -36, -35);
 		Assert.Equal(0, v.AngleFromXInDegrees(v.wU), 0);
+		foreach (float joint in new float[] { v.wP165, v.wK195 }) {
+			Assert.InRange(v.AngleFromXInDegrees(joint) - v.AngleFromXInDegrees(joint - 2), -2, 2);
+		}
 		Assert.Equal(Math.Tan(36 * Math.PI / 180), v.DerivativeFromX(30), 1);
 		Assert.Equal(0, v.LengthFromX(v.wInrun));
 		Assert.InRange(v.LengthFromX(v.wP165), 165, 166);

@@ -20,15 +20,6 @@ static class Host {
 	public static string Said { get { return output.ToString(); } }
 
 	public static void Start (params string[] args) {
-		PlayersInfo.clearPlayers();
-		JumperInterfaceInterface.easyMode = false;
-		JumperInterfaceInterface.soundIsOn = true;
-		JumperInterfaceInterface.pleaseReset = false;
-		JumperInterfaceInterface.jumpLengthStyleAndScoreIsReady = false;
-		RegisterStart.showHighScore = false;
-		RegisterStart.doneNetReg = false;
-		JukeboxScript.soundOff = false;
-		UnityEngine.Random.seed = 0;
 		output = new StringWriter();
 		Console.SetOut(output);
 		Engine.Log = output.WriteLine;
@@ -40,7 +31,17 @@ static class Host {
 		Setup(Application.persistentDataPath, args);
 	}
 
+	// A new run starts with the scripts' statics as they are declared.
 	static void Setup (string data, string[] args) {
+		PlayersInfo.clearPlayers();
+		JumperInterfaceInterface.easyMode = false;
+		JumperInterfaceInterface.soundIsOn = true;
+		JumperInterfaceInterface.pleaseReset = false;
+		JumperInterfaceInterface.jumpLengthStyleAndScoreIsReady = false;
+		RegisterStart.showHighScore = false;
+		RegisterStart.doneNetReg = false;
+		JukeboxScript.soundOff = false;
+		UnityEngine.Random.seed = 0;
 		string[] all = new string[args.Length + 2];
 		args.CopyTo(all, 0);
 		all[args.Length] = "--data";

@@ -115,6 +115,7 @@ public class MenuTests {
 			ToMenu();
 			settingsScreen settings = Host.Find<settingsScreen>();
 			Assert.Equal("off", settings.sounds.StateName);
+			Assert.False(JumperInterfaceInterface.SoundIsOn());
 			Assert.Equal("off", settings.net3g.StateName);
 			Assert.Equal("on", settings.music.StateName);
 		}
