@@ -203,8 +203,9 @@ public static class Program {
 	}
 
 	/// <summary>
-	/// The screen: every visible text, list, toggle, text field, flag, image, link and dot, the sounds
-	/// playing (with their volume), then the camera.
+	/// The screen: every visible text, list, toggle, text field, flag, image, sprite (alpha, turn), link
+	/// and dot, the GUI's scale, the nudged parts, the windsock, snow and trees, the sounds playing (with
+	/// their volume), then the camera.
 	/// </summary>
 	static void Show () {
 		Console.WriteLine("level " + Engine.loadedLevel + ", t " + Time.time.ToString("0.0") + " s");
@@ -256,6 +257,27 @@ public static class Program {
 			if (link != null) {
 				Console.WriteLine("link " + Where(go) + ": " + link.URL);
 			}
+			if ((go.GetComponent<SimpleSprite>() != null || go.GetComponent<PackedSprite>() != null) && r.enabled) {
+				float turn = Angle(go.transform.eulerAngles.z);
+				Console.WriteLine("sprite " + Where(go) + ": alpha " + r.sharedMaterial.color.a.ToString("0.00")
+					+ (turn != 0 ? " turn " + turn.ToString("0.0") : string.Empty));
+			}
+			if (go.GetComponent<GUIScaler>() != null) {
+				Console.WriteLine("scale " + Where(go) + ": " + go.transform.localScale.x.ToString("0.000"));
+			}
+			if (go.GetComponent<PixelHack>() != null || go.GetComponent<PixelHack2>() != null) {
+				Console.WriteLine("at " + Where(go) + ": " + Xyz(go.transform.position));
+			}
+			WindMaker sock = go.GetComponent<WindMaker>();
+			if (sock != null) {
+				Console.WriteLine("windsock " + Where(go) + ": tilt " + Angle(sock.polse1.eulerAngles.z).ToString("0.0"));
+			}
+			if (go.GetComponent<Partikkelanimator>() != null) {
+				Console.WriteLine("snow " + Where(go) + ": drift " + go.GetComponent<ParticleEmitter>().worldVelocity.x.ToString("0.00"));
+			}
+			if (go.GetComponent<GeneriskGranBiheivjor>() != null) {
+				Console.WriteLine("tree " + Where(go) + ": turn " + Angle(go.transform.eulerAngles.y).ToString("0.0"));
+			}
 			AudioSource a = go.GetComponent<AudioSource>();
 			if (a != null && a.isPlaying) {
 				sounds += " " + go.name + " " + a.volume.ToString("0.00");
@@ -269,9 +291,16 @@ public static class Program {
 		}
 		Camera cam = Camera.main;
 		if (cam != null) {
-			Vector3 p = cam.transform.position;
-			Console.WriteLine("camera " + cam.name + ": (" + p.x.ToString("0.00") + ", " + p.y.ToString("0.00") + ", "
-				+ p.z.ToString("0.00") + ") fov " + cam.fieldOfView.ToString("0.0"));
+			Console.WriteLine("camera " + cam.name + ": " + Xyz(cam.transform.position) + " fov " + cam.fieldOfView.ToString("0.0"));
 		}
+	}
+
+	static string Xyz (Vector3 p) {
+		return "(" + p.x.ToString("0.00") + ", " + p.y.ToString("0.00") + ", " + p.z.ToString("0.00") + ")";
+	}
+
+	/// <summary>An euler angle as -180..180 degrees.</summary>
+	static float Angle (float degrees) {
+		return (float)Math.Round((degrees + 540) % 360 - 180, 1);
 	}
 }
