@@ -34,7 +34,7 @@ public class DescriptionText : MonoBehaviour {
 		   		// The loading indicator is hidden on both the success and the failure path.
 		   		loader.SetActiveRecursively(false);
 		   
-	   		 string theText = (Encoding.UTF7.GetString(web.bytes));
+	   		 string theText = (Encoding.UTF8.GetString(web.bytes));
 	 
 			JSONObject jobj = new JSONObject(theText);
 			

@@ -129,7 +129,7 @@ public class NTOddsGames : WebFetcher {
         dict.Add(theKey,""+obj.n);
      break;
      case JSONObject.Type.BOOL:
-        dict.Add(theKey,""+obj.n);
+        dict.Add(theKey,obj.b ? "1" : "0");
         Debug.Log(obj.b);
      break;
      case JSONObject.Type.NULL:

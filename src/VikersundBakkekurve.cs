@@ -171,9 +171,8 @@ public class VikersundBakkekurve
 	 * Raskstegsmetoden med oppslagstabell benyttes. */
 	public float LengthFromX(float x)
 	{
-		// Only negative x is clamped; x below wInrun gives a negative index and x past about
-		// wInrun + 400 overruns the table.
-		if(x<0)
+		// x on the inrun, before the takeoff, gives 0; x past about wInrun + 400 overruns the table.
+		if(x<wInrun)
 		{
 			return 0;
 		}

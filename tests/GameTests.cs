@@ -248,6 +248,7 @@ public class GameTests {
 		}
 		Assert.Equal(Math.Tan(36 * Math.PI / 180), v.DerivativeFromX(30), 1);
 		Assert.Equal(0, v.LengthFromX(v.wInrun));
+		Assert.Equal(0, v.LengthFromX(v.wInrun / 2));
 		Assert.InRange(v.LengthFromX(v.wP165), 165, 166);
 		Assert.InRange(v.LengthFromX(v.wK195), 195, 196);
 		Assert.InRange(v.LengthFromXSlow(v.wK195) - v.LengthFromX(v.wK195), -1.5f, 1.5f);

@@ -63,6 +63,8 @@ public class WebTests {
 			Assert.Contains("text oddsGames/oddsLine3: Brann - Viking 0-0", end);
 			Assert.DoesNotContain("lotto", end);
 			Assert.DoesNotContain("henter", end);
+			// the end screen's own refresh of the bomb, once the results are in
+			Assert.DoesNotContain("henter", Print("tap NTOddsBombe.updateTheVisualState", "show"));
 		}
 	}
 
@@ -77,6 +79,11 @@ public class WebTests {
 			Assert.Contains("list description/list2 (1): Skriv inn navn og telefonnummer før du hopper. Vinnerne får beskjed på SMS.", menu);
 			Assert.DoesNotContain("description/loader", menu);
 		}
+		// a feed in UTF-8, with plus signs
+		Host.Start("--server", Feeds("contest.json", "{\"overskrift1\": \"Hopp 200+ meter\", \"tekst1\": \"Første premie\", \"overskrift2\": \"Så enkelt\", \"tekst2\": \"1+1\"}"));
+		string feed = Print("wait 10", "show");
+		Assert.Contains("text description/headline1: Hopp 200+ meter", feed);
+		Assert.Contains("list description/list1 (1): Første premie", feed);
 	}
 
 	[Fact]
