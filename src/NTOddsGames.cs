@@ -96,7 +96,7 @@ public class NTOddsGames : WebFetcher {
       subline = inDict["n"];
     }
 
-    OddsGame g;g = new OddsGame();
+    OddsGame g = new OddsGame();
     g.headline = headline;
     g.subline = subline;
     g.liveGame = isLive;
