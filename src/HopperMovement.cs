@@ -684,8 +684,7 @@ public class HopperMovement : MonoBehaviour {
   	// hence the minus sign.
   	if (transform.position.y <= -vb.YFromX(transform.position.x)){
   		
-  		float vinkelAvvik = 0;
-  		vinkelAvvik = VinkelAvvik();
+  		float vinkelAvvik = VinkelAvvik();
   		
   		
   		//Landing
