@@ -13,7 +13,6 @@ public class AutoFadeIn : MonoBehaviour {
 	void Update () 
 	{
 			timer+=Time.deltaTime;
-		float alpha =0f;
 		
 		
 		Color theColor = Color.white;

@@ -43,7 +43,6 @@ public class BackToMainMenu : MonoBehaviour {
 		if(fading)
 		{
 			timer+=Time.deltaTime;
-			float alpha =timer/fadeDuration;
 			Color theColor = Color.white;
 			// Opacity rises from 0 to 1 across fadeDuration and is clamped, so an overshoot stays
 			// fully opaque.
