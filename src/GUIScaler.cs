@@ -30,7 +30,7 @@ public class GUIScaler : MonoBehaviour {
 		float current = (float)Screen.width/(float)Screen.height;
 		Debug.Log("aspectsiy:"+current);
 		// For example, 1920x1080 gives 1.778, and against 1.5 that is a scale of about 1.185.
-		return (float)current/origAspect;
+		return current/origAspect;
 
 	}
 	
