@@ -23,8 +23,8 @@ public class NTOddsFetcher : MonoBehaviour {
             wasError = true;
         }else{
                output = new ArrayList();
-	          string lolCode = web.text;
-	          JSONObject j = new JSONObject(lolCode);
+	          string js = web.text;
+	          JSONObject j = new JSONObject(js);
 	          accessData(j);
 	          parseDone = true;
             wasError = false;
