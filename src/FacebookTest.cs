@@ -1,6 +1,5 @@
 using UnityEngine;
 	using Executors;
-#pragma warning disable 219, 162
 
 /// <summary>
 /// Holds no members, so it adds no behaviour.
@@ -8,4 +7,3 @@ using UnityEngine;
 public class FacebookTest : MonoBehaviour {
 		
 }
-#pragma warning restore 219, 162
